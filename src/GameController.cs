@@ -138,6 +138,10 @@ public class GameController : Singleton <GameController> {
 			yield return new WaitForSeconds ( 0.5f );
 			Everyplay.StopRecording();
 		}
+
+		if ( !( LevelForRate() && RateDialog() ) && AskForLockAds() ) {
+			ShowAskForLockadsDialog();
+		}
 		
 		yield return new WaitForSeconds ( 0.5f );
 		if ( null != adMobAd.instance ) {

@@ -14,3 +14,10 @@ public enum adsPoint
     restart,
     help
 }
+
+public enum LevelsWorlds
+{
+    basic = 0,
+    ground = 0, // the same first world as basic
+    underwater = 1
+}

@@ -26,6 +26,7 @@ public class Screenshoot : Singleton<Screenshoot> {
 			img.sprite = Sprite.Create(tex,new Rect(0f , 0f , width , height ),new Vector2(0.5f, 0.5f));
 
 			grab = false;
+			SaveScreenhot();
 		}	
     }
 
@@ -35,5 +36,6 @@ public class Screenshoot : Singleton<Screenshoot> {
 	}
 
 	public void SaveScreenhot() {
+		File.WriteAllBytes(ShareImage.imagePath, tex.EncodeToJPG());
 	}
 }

@@ -41,7 +41,7 @@ public class ScrollMenu : Singleton<ScrollMenu>
     /// </summary>
     private int GetLastLevel()
     {
-        if (GameController.curWorld == LevelsWorlds.space)
+        if (GameController.curWorld == LevelsWorlds.ground)
         {
 
 
@@ -83,8 +83,8 @@ public class ScrollMenu : Singleton<ScrollMenu>
     private int GetSheetByLastLevel(int level)
     {
         
-        // Integer division: levels 1–11 map to page 0, level 12 to page 1 and level 25 to page 2.
-        int sheets = level / levlesPerSheet;
+        // Integer division of the 0-based index: levels 1–12 map to page 0, level 13 to page 1 and level 25 to page 2.
+        int sheets = (level - 1) / levlesPerSheet;
         return sheets;
     }
     /// <summary>

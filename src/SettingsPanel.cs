@@ -48,7 +48,7 @@ public class SettingsPanel : Singleton<SettingsPanel> {
 	void UpdatePanel() {
 		music.interactable = PlayerData.isMusik;
 		sound.interactable = PlayerData.isSound;
-		if (GameController.curLevel < 3 && GameController.curWorld == World.First)
+		if (GameController.curLevel < 3 && GameController.curWorld == LevelsWorlds.ground)
 			help.SetActive (false);
 		else
 			help.SetActive (true);
