@@ -52,6 +52,21 @@ namespace StandIn
             }
         }
 
+        /// <summary>The active objects, in creation order.</summary>
+        public static IEnumerable<GameObject> ActiveObjects() { return objects.Where(g => g.activeInHierarchy).ToList(); }
+
+        /// <summary>The first active object of that name, or null.</summary>
+        public static GameObject Named(string name) { return objects.FirstOrDefault(g => g.activeInHierarchy && g.name == name); }
+
+        /// <summary>The screen point where the main camera shows a world point.</summary>
+        public static Vector2 WorldToScreen(Vector2 world)
+        {
+            Camera cam = Camera.main;
+            float unit = cam.orthographicSize * 2 / Screen.height;
+            Vector3 c = cam.transform.position;
+            return new Vector2((world.x - c.x) / unit + Screen.width / 2f, (world.y - c.y) / unit + Screen.height / 2f);
+        }
+
         internal static GameObject Prefab(string path)
         {
             GameObject go;
@@ -276,8 +291,16 @@ namespace StandIn
                 methods[key] = m;
             }
             if (m == null) return;
-            object result = m.Invoke(mb, null);
-            if (result is IEnumerator) mb.StartCoroutine((IEnumerator)result);
+            try
+            {
+                object result = m.Invoke(mb, null);
+                if (result is IEnumerator) mb.StartCoroutine((IEnumerator)result);
+            }
+            catch (TargetInvocationException e)
+            {
+                // As in Unity, a script's exception is logged and the frame goes on.
+                Console.WriteLine("Exception in " + type.Name + "." + name + ": " + e.InnerException);
+            }
         }
 
         internal static Object Instantiate(Object original, Vector3? position = null, Quaternion? rotation = null)
