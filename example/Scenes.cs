@@ -197,7 +197,7 @@ public static class Scenes
             music.clip = AudioClip.Create("music" + i, 44100 * 90, 1, 44100, false);
             return music;
         }).ToArray();
-        sound.sound = Add<AudioSource>(Obj("Sound", sm.transform));
+        sound.sound = Add<AudioSource>(Obj("SoundSource", sm.transform));
         sound.truckMove = Add<AudioSource>(Obj("TruckMove", sm.transform));
         sound.truckMove.clip = AudioClip.Create("truckMove", 44100, 1, 44100, false);
         sound._buttonClick = AudioClip.Create("buttonClick", 4410, 1, 44100, false);

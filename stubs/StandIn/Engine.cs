@@ -25,6 +25,7 @@ namespace StandIn
         internal static bool building;
         internal static bool buildingPrefab;
         internal static int frame;
+        static bool inFrame;
         internal static Action endOfFrame;
 
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
@@ -76,7 +77,11 @@ namespace StandIn
         /// <summary>Forgets every object, scene, prefab and pending call, for a fresh start.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in objects.ToList()) go.destroyed = true;
+            foreach (GameObject go in objects.ToList())
+            {
+                go.destroyed = true;
+                foreach (Component c in go.components) c.destroyed = true;
+            }
             objects.Clear();
             scenes.Clear();
             prefabs.Clear();
@@ -126,6 +131,19 @@ namespace StandIn
         }
 
         public static void Step()
+        {
+            inFrame = true;
+            try
+            {
+                Frame();
+            }
+            finally
+            {
+                inFrame = false;
+            }
+        }
+
+        static void Frame()
         {
             frame++;
             Time.deltaTime = FrameTime;
@@ -183,7 +201,8 @@ namespace StandIn
         {
             if (!c.routine.MoveNext()) return false;
             WaitForSeconds wait = c.routine.Current as WaitForSeconds;
-            c.resumeFrame = frame + 1;
+            // The host acts between frames, as the engine would in the next frame's Update.
+            c.resumeFrame = frame + (inFrame ? 1 : 2);
             c.resumeAt = wait != null ? Time.time + wait.seconds : 0;
             return true;
         }
