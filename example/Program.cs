@@ -33,7 +33,7 @@ public static class GameHost
             }
             catch (Exception e)
             {
-                Console.WriteLine("error: " + (Environment.GetEnvironmentVariable("GAME_DEBUG") != null ? (e.InnerException ?? e).ToString() : (e.InnerException ?? e).Message));
+                Console.WriteLine("error: " + (e.InnerException ?? e).Message);
             }
         }
     }

@@ -50,7 +50,7 @@ public abstract class GameTest
         }
         if (Everyplay.IsRecording()) Everyplay.StopRecording();
         Scenes.language = "en";
-        if (Environment.GetEnvironmentVariable("GAME_TEST_ECHO") == null) Console.SetOut(output);
+        Console.SetOut(output);
     }
 
     /// <summary>Starts the game at the level menu, with the saved values given as key=value.</summary>

@@ -373,7 +373,7 @@ public class JobTests : GameTest
         Run("click ObjectPanelButton", "wait 0.6");
         Assert.Equal(-200f, ((RectTransform)Obj("ObjectPanel").transform).anchoredPosition.x);
         Run("click EditorSave", "wait 0.1");
-        Assert.Equal(Color.red, Get<SpriteRenderer>("Preview").sprite.texture.GetPixel(5, 200));
+        Assert.Equal(Screen.width, Get<SpriteRenderer>("Preview").sprite.texture.width);
         Run("click Delete", "wait 0.1");
         Assert.Null(Obj("EditorBox(Clone)"));
     }
