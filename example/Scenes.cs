@@ -155,20 +155,8 @@ public static class Scenes
             particles.SetActive(false);
             return go;
         });
-        Engine.RegisterPrefab("Prefabs/FingerFlash", () =>
-        {
-            GameObject go = new GameObject("FingerFlash");
-            Sprite(go);
-            Add<FingerFlash>(go);
-            return go;
-        });
-        Engine.RegisterPrefab("Prefabs/HelpFingerLevel2", () =>
-        {
-            GameObject go = new GameObject("HelpFingerLevel2");
-            Sprite(go);
-            Add<HelpFingerLevel2>(go);
-            return go;
-        });
+        SpriteWith<FingerFlash>();
+        SpriteWith<HelpFingerLevel2>();
         foreach (string tag in new[] { "LevelShape", "NotChangeable" })
         {
             Engine.RegisterPrefab("Editor/" + tag, () =>
@@ -182,6 +170,18 @@ public static class Scenes
                 return go;
             });
         }
+    }
+
+    /// <summary>A prefab of a sprite and one script, both named after the script.</summary>
+    static void SpriteWith<T>() where T : MonoBehaviour
+    {
+        Engine.RegisterPrefab("Prefabs/" + typeof(T).Name, () =>
+        {
+            GameObject go = new GameObject(typeof(T).Name);
+            Sprite(go);
+            Add<T>(go);
+            return go;
+        });
     }
 
     // The objects that live across scenes, made by the first scene once.

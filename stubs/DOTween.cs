@@ -24,6 +24,7 @@ namespace DG.Tweening
     public abstract class Tween
     {
         internal float duration;
+        internal float elapsed;
         internal bool begun;
         internal bool done;
         internal Ease ease = Ease.OutQuad;
@@ -117,7 +118,6 @@ namespace DG.Tweening
     public static class DOTween
     {
         internal static readonly List<Tween> running = new List<Tween>();
-        static readonly Dictionary<Tween, float> times = new Dictionary<Tween, float>();
 
         public static Sequence Sequence()
         {
@@ -131,21 +131,14 @@ namespace DG.Tweening
         {
             foreach (Tween t in running.ToList())
             {
-                float time;
-                times.TryGetValue(t, out time);
-                times[t] = time += deltaTime;
-                if (!t.Alive || t.Goto(time))
-                {
-                    running.Remove(t);
-                    times.Remove(t);
-                }
+                t.elapsed += deltaTime;
+                if (!t.Alive || t.Goto(t.elapsed)) running.Remove(t);
             }
         }
 
         internal static void Clear()
         {
             running.Clear();
-            times.Clear();
         }
     }
 

@@ -319,7 +319,7 @@ public class JobTests : GameTest
         Assert.False(Obj("Bomb(Clone)").transform.GetChild(5).gameObject.activeSelf);
         Run("move Truck 0 -2.5", "wait 0.1");
         Assert.NotNull(Obj("Particles"));
-        Assert.Null(Obj("Bomb(Clone)").GetComponent<CircleCollider2D>().enabled ? Obj("Bomb(Clone)") : null);
+        Assert.False(Obj("Bomb(Clone)").GetComponent<CircleCollider2D>().enabled);
         Run("move Truck -5 -2.5", "wait 1");
         Assert.True(Obj("Piece1").transform.position.y > -1);
         Assert.True(Get<Rigidbody2D>("Piece1").isKinematic);

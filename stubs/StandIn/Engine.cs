@@ -326,17 +326,7 @@ namespace StandIn
         {
             GameObject source = original is Component ? ((Component)original).gameObject : (GameObject)original;
             var map = new Dictionary<object, object>();
-            bool wasPrefab = buildingPrefab;
-            buildingPrefab = false;
-            GameObject copy;
-            try
-            {
-                copy = Clone(source, null, map);
-            }
-            finally
-            {
-                buildingPrefab = wasPrefab;
-            }
+            GameObject copy = Clone(source, null, map);
             foreach (var pair in map.ToList())
             {
                 if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, map);

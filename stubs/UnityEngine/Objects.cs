@@ -132,8 +132,7 @@ namespace UnityEngine
         /// <summary>Self first, then the children depth first; only active objects.</summary>
         internal IEnumerable<GameObject> ActiveTree()
         {
-            if (!activeInHierarchy && !isPrefab) yield break;
-            if (isPrefab && !_active) yield break;
+            if (!activeInHierarchy) yield break;
             yield return this;
             foreach (Transform child in transform.children.ToList())
             {
