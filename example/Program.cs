@@ -4,6 +4,7 @@
  * 1/30 s a frame:
  *   wait S | load SCENE | key Escape | click NAME | call NAME METHOD [ARG]
  *   press X Y | drag X Y | release | move NAME X Y | show [NAME]
+ * Over a level menu, drag and release move its pages as a finger does.
  */
 using System;
 using System.Globalization;
@@ -17,6 +18,9 @@ using UnityEngine.UI;
 
 public static class GameHost
 {
+    /// <summary>The level menu that the finger drags, from its begin-drag trigger to the release.</summary>
+    static ScrollMenu dragged;
+
     public static void Main(string[] args)
     {
         Start();
@@ -73,6 +77,8 @@ public static class GameHost
             case "drag": Drag(new Vector2(F(a[1]), F(a[2]))); break;
             case "release":
                 Input.FeedMouse(Input.mousePosition, false);
+                if (dragged != null) dragged.OnDrag(false);
+                dragged = null;
                 Engine.Step();
                 break;
             case "move": Find(a[1]).transform.position = new Vector3(F(a[2]), F(a[3]), Find(a[1]).transform.position.z); break;
@@ -114,7 +120,8 @@ public static class GameHost
         throw new ArgumentException("no method " + method + " on " + go.name);
     }
 
-    /// <summary>Moves the held mouse to a world point in steps of 0.1, a frame each.</summary>
+    /// <summary>Moves the held mouse to a world point in steps of 0.1, a frame each. A level menu's
+    /// ScrollRect follows the horizontal move, one screen width a page.</summary>
     static void Drag(Vector2 to)
     {
         Camera cam = Camera.main;
@@ -122,9 +129,12 @@ public static class GameHost
         Vector2 from = Input.mousePosition;
         Vector2 target = Engine.WorldToScreen(to);
         int steps = Math.Max(1, (int)Math.Ceiling(Vector2.Distance(from, target) * unit / 0.1f));
+        if (dragged == null && (dragged = ScrollMenu.instance) != null) dragged.OnDrag(true);
         for (int i = 1; i <= steps; i++)
         {
-            Input.FeedMouse(from + (target - from) * (i / (float)steps), null);
+            Vector2 next = from + (target - from) * (i / (float)steps);
+            if (dragged != null) dragged.GetComponent<ScrollRect>().horizontalNormalizedPosition -= (next.x - Input.mousePosition.x) / Screen.width * dragged.menuStep;
+            Input.FeedMouse(next, null);
             Engine.Step();
         }
     }
@@ -149,7 +159,15 @@ public static class GameHost
         Toggle toggle = go.GetComponent<Toggle>();
         if (toggle != null) sb.Append(toggle.isOn ? " [on]" : " [off]");
         Graphic graphic = go.GetComponent<Image>();
-        if (graphic != null && graphic.color.a < 1) sb.AppendFormat(CultureInfo.InvariantCulture, " alpha={0:0.##}", graphic.color.a);
+        Color c = graphic != null ? graphic.color : Color.white;
+        if (c != Color.white) sb.AppendFormat(CultureInfo.InvariantCulture, " colour=({0:0.##}, {1:0.##}, {2:0.##}, {3:0.##})", c.r, c.g, c.b, c.a);
+        ScrollRect scroll = go.GetComponent<ScrollRect>();
+        if (scroll != null) sb.AppendFormat(CultureInfo.InvariantCulture, " page position={0:0.##}", scroll.horizontalNormalizedPosition);
+        Vector3 scale = go.transform.localScale;
+        if (scale != Vector3.one) sb.AppendFormat(CultureInfo.InvariantCulture, " scale=({0:0.##}, {1:0.##})", scale.x, scale.y);
+        if (go.transform.eulerAngles.z != 0) sb.AppendFormat(CultureInfo.InvariantCulture, " angle={0:0.#}", go.transform.eulerAngles.z);
+        RectTransform rect = go.transform as RectTransform;
+        if (rect != null) sb.AppendFormat(CultureInfo.InvariantCulture, " anchored=({0:0.##}, {1:0.##})", rect.anchoredPosition.x, rect.anchoredPosition.y);
         SpriteRenderer sr = go.GetComponent<SpriteRenderer>();
         if (sr != null && sr.color.a < 1) sb.AppendFormat(CultureInfo.InvariantCulture, " alpha={0:0.##}", sr.color.a);
         Animator animator = go.GetComponent<Animator>();

@@ -63,6 +63,12 @@ public static class Scenes
         return b;
     }
 
+    /// <summary>A button whose child Selectable shows SettingsPanel's on/off state, so the button still takes taps.</summary>
+    static Selectable Switch(string name, Transform parent, UnityAction onClick)
+    {
+        return Add<Selectable>(Obj(name + "State", Btn(name, parent, onClick).transform));
+    }
+
     static Toggle Tgl(string name, Transform parent, UnityAction<bool> onChange)
     {
         Toggle t = Add<Toggle>(Obj(name, parent));
@@ -280,8 +286,8 @@ public static class Scenes
         Add<Animator>(settings);
         SettingsPanel panel = Add<SettingsPanel>(settings);
         Add<LocalizedText>(Label("SettingsTitle", settings.transform, "").gameObject).localizedKey = "settings";
-        panel.music = Btn("Music", settings.transform, panel.OnMusic);
-        panel.sound = Btn("Sound", settings.transform, panel.OnSound);
+        panel.music = Switch("Music", settings.transform, panel.OnMusic);
+        panel.sound = Switch("Sound", settings.transform, panel.OnSound);
         panel.help = Btn("Help", settings.transform, null).gameObject;
         panel.panelButtons = new[] { shopButton };
         Btn("SettingsButton", ui, panel.OnSettings);
@@ -292,6 +298,12 @@ public static class Scenes
         Label("CreditsText", credits.transform, "Credits").gameObject.AddComponent<CreditsText>();
         Btn("CreditsClose", credits.transform, () => credits.SetActive(false));
         Btn("CreditsButton", ui, () => credits.SetActive(true));
+        LevelsWorlds other = world == LevelsWorlds.ground ? LevelsWorlds.underwater : LevelsWorlds.ground;
+        Btn("World", ui, () =>
+        {
+            GameController.curWorld = other;
+            UnityEngine.SceneManagement.SceneManager.LoadScene(other == LevelsWorlds.ground ? "LevelsScene" : "UnderwaterLevelsScene");
+        });
 
         GameExit exit = Add<GameExit>(Obj("GameExit", ui));
         exit.exitDialog = Dialog("ExitDialog", ui);
@@ -373,8 +385,8 @@ public static class Scenes
         GameObject settings = Obj("Settings", ui);
         Add<Animator>(settings);
         SettingsPanel panel = Add<SettingsPanel>(settings);
-        panel.music = Btn("Music", settings.transform, panel.OnMusic);
-        panel.sound = Btn("Sound", settings.transform, panel.OnSound);
+        panel.music = Switch("Music", settings.transform, panel.OnMusic);
+        panel.sound = Switch("Sound", settings.transform, panel.OnSound);
         panel.help = game.helpButton = Btn("HelpButton", settings.transform, handle.OnButtonHelp).gameObject;
         panel.playButton = Btn("Play", settings.transform, handle.OnButtonPlay);
         panel.playButton.interactable = false;
@@ -486,6 +498,7 @@ public static class Scenes
         ObjectPanel panel = Add<ObjectPanel>(objects);
         panel.openPositionPoint = 0;
         panel.closePositionPoint = -200;
+        ((RectTransform)objects.transform).anchoredPosition = new Vector2(-200, 0);
         foreach (string tag in new[] { "LevelShape", "NotChangeable" })
         {
             Button add = Btn(tag == "LevelShape" ? "AddBox" : "AddRock", objects.transform, null);
@@ -497,6 +510,7 @@ public static class Scenes
         EditorSystemPanel systemPanel = Add<EditorSystemPanel>(system);
         systemPanel.openPositionPoint = 0;
         systemPanel.closePositionPoint = 200;
+        ((RectTransform)system.transform).anchoredPosition = new Vector2(200, 0);
         systemPanel.sr = Add<SpriteRenderer>(Obj("Preview", system.transform));
         Btn("SystemPanelButton", ui, systemPanel.ChangePosition);
         Btn("EditorSave", system.transform, systemPanel.OnButtonSave);

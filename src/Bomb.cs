@@ -54,6 +54,7 @@ public class Bomb : MonoBehaviour
         Collider2D[] cb = Physics2D.OverlapCircleAll(tr.position, 0.5f, 1 << LayerMask.NameToLayer("PlayObjects"));
         if (cb.Length > 0)
         {
+            enabled = false;
             bombCollider.enabled = false;
             sr.color = new Color(0,0,0,0);
             Impulse(bombPeaces[1], new Vector2(0, 1));

@@ -138,6 +138,7 @@ public class EditorController : Singleton<EditorController>
             render.color = objectSelectColor;
 
             selectedObject = go;
+            notChangeable = !go.CompareTag("LevelShape");
 
             if (notChangeable)
             {

@@ -24,6 +24,11 @@ public class GameSceneStars : MonoBehaviour
         ShowStars();
     }
 
+    void OnGameRestore(object arg)
+    {
+        ShowStars();
+    }
+
     void ShowStars()
     {
         text.text = GameController.countStars.ToString();
@@ -33,6 +38,7 @@ public class GameSceneStars : MonoBehaviour
     {        
         text = GetComponentInChildren<Text>();
         EventManager.Subscribe(DrawLineManager.eOnstopDraw, OnNewLine);
+        EventManager.Subscribe(GameSceneManager.eOnGameRestore, OnGameRestore);
 
         GameController.countStars = 5;
         isFirstFigure = true;
@@ -43,5 +49,6 @@ public class GameSceneStars : MonoBehaviour
     void OnDestroy()
     {
         EventManager.Unsubscribe(DrawLineManager.eOnstopDraw, OnNewLine);
+        EventManager.Unsubscribe(GameSceneManager.eOnGameRestore, OnGameRestore);
     }
 }

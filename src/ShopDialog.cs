@@ -46,7 +46,7 @@ public class ShopDialog : Singleton<ShopDialog> {
 				if (InAppBilling.skuDetails != null)
 					shopButtonsText[i].text = Localizator.instance.GetText(shopButtonsText[i].text) + " (" + InAppBilling.skuDetails[i] + ")";
 		}
-			isTextUpdated = true;
+			isTextUpdated = InAppBilling.skuDetails != null;
 			
 		}
 		// Блокируем кнопку восстановления покупок, если у пользователя уже есть покупка

@@ -48,6 +48,11 @@ public class SoundManager : MonoBehaviour {
         }
     }    
 
+    void Start()
+    {
+        PlayNewMusic();
+    }
+
     void PlayNewMusic()
     {
         if (PlayerData.isMusik)

@@ -21,7 +21,6 @@ public class Truck : Singleton<Truck> {
 
     public void TruckMove(bool isMove, DurectionTruck direction)
     {
-        if (body == null) return;
         Vector2 velocity = body.velocity;
         if (isMove)
             velocity.x = direction == DurectionTruck.right ? speed : -speed;

@@ -16,7 +16,6 @@ namespace DG.Tweening
 
     public enum Ease
     {
-        Linear,
         OutQuad,
         OutBack
     }
@@ -80,7 +79,6 @@ namespace DG.Tweening
         {
             switch (ease)
             {
-                case Ease.Linear: return p;
                 case Ease.OutBack:
                     const float s = 1.70158f;
                     float q = p - 1;

@@ -68,13 +68,8 @@ namespace GoogleMobileAds.Api
 
     public class BannerView
     {
-        readonly string adUnitId;
+        public BannerView(string adUnitId, AdSize adSize, AdPosition position) { }
 
-        public BannerView(string adUnitId, AdSize adSize, AdPosition position) { this.adUnitId = adUnitId; }
-
-        public void LoadAd(AdRequest request)
-        {
-            Console.WriteLine(string.IsNullOrEmpty(adUnitId) ? "[ads] banner not loaded: no ad unit id" : "[ads] banner shown");
-        }
+        public void LoadAd(AdRequest request) { }
     }
 }

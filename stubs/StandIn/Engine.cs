@@ -26,7 +26,6 @@ namespace StandIn
         internal static bool buildingPrefab;
         internal static int frame;
         static bool inFrame;
-        internal static Action endOfFrame;
 
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
@@ -159,7 +158,7 @@ namespace StandIn
                 mb.started = true;
                 Call(mb, "Start");
             }
-            foreach (MonoBehaviour mb in Behaviours().ToList()) if (mb.isOn) Call(mb, "Update");
+            foreach (MonoBehaviour mb in Behaviours().ToList()) if (mb.isOn && mb.started) Call(mb, "Update");
             foreach (MonoBehaviour mb in Behaviours().ToList())
             {
                 foreach (var inv in mb.invokes.Where(i => i.Value <= Time.time).ToList())
@@ -178,13 +177,12 @@ namespace StandIn
             {
                 if (!body.isKinematic) body.transform.position += (Vector3)(body.velocity * FrameTime);
             }
-            foreach (MonoBehaviour mb in Behaviours().ToList()) if (mb.isOn) Call(mb, "LateUpdate");
+            foreach (MonoBehaviour mb in Behaviours().ToList()) if (mb.isOn && mb.started) Call(mb, "LateUpdate");
             foreach (MonoBehaviour mb in Behaviours().ToList())
             {
-                if (mb.isOn && mb.GetComponent<Camera>() != null) Call(mb, "OnPostRender");
+                if (mb.isOn && mb.started && mb.GetComponent<Camera>() != null) Call(mb, "OnPostRender");
             }
 
-            if (endOfFrame != null) endOfFrame();
             Input.EndFrame();
             foreach (Object o in toDestroy.ToList()) Destroy(o, true);
             toDestroy.Clear();

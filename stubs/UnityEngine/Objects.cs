@@ -33,7 +33,6 @@ namespace UnityEngine
         public override int GetHashCode() { return base.GetHashCode(); }
 
         public static void Destroy(Object obj) { Engine.Destroy(obj, false); }
-        public static void Destroy(Object obj, float t) { Engine.Destroy(obj, false); }
         public static void DestroyImmediate(Object obj) { Engine.Destroy(obj, true); }
 
         public static void DontDestroyOnLoad(Object target)
@@ -71,8 +70,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -87,7 +84,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return (Transform)components[0]; } }
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return _active; } }
 
         public bool activeInHierarchy
@@ -125,7 +121,6 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
-        public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed); }
         public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(c => !((Component)(object)c).destroyed); }
         public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
 
@@ -161,7 +156,6 @@ namespace UnityEngine
         public string tag { get { return _go.tag; } set { _go.tag = value; } }
 
         public bool CompareTag(string tag) { return _go.CompareTag(tag); }
-        public Component GetComponent(Type type) { return _go.GetComponent(type); }
         public T GetComponent<T>() { return _go.GetComponent<T>(); }
         public T GetComponentInChildren<T>() { return _go.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() { return _go.GetComponentsInChildren<T>(); }

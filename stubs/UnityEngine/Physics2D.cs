@@ -37,8 +37,6 @@ namespace UnityEngine
     public abstract class Collider2D : Behaviour
     {
         public bool isTrigger;
-        public Vector2 offset;
-
         /// <summary>The outline in world space, or null for a circle.</summary>
         internal abstract Vector2[] WorldPolygon();
 
@@ -78,7 +76,7 @@ namespace UnityEngine
 
         protected Vector2[] ToWorld(IEnumerable<Vector2> local)
         {
-            return local.Select(v => (Vector2)transform.TransformPoint(v + offset)).ToArray();
+            return local.Select(v => (Vector2)transform.TransformPoint(v)).ToArray();
         }
 
         public Bounds bounds
@@ -115,7 +113,7 @@ namespace UnityEngine
 
         internal override float Distance(Vector2 p, out Vector2 closest)
         {
-            Vector2 c = transform.TransformPoint(offset);
+            Vector2 c = transform.position;
             Vector3 s = transform.lossyScale;
             float r = radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y));
             float d = Vector2.Distance(p, c);

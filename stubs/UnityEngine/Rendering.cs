@@ -39,10 +39,6 @@ namespace UnityEngine
     public class LineRenderer : Renderer
     {
         public List<Vector3> positions = new List<Vector3>();
-        public Color startColor = Color.white;
-        public Color endColor = Color.white;
-        public float startWidth = 1;
-        public float endWidth = 1;
 
         public void SetVertexCount(int count)
         {
@@ -52,17 +48,9 @@ namespace UnityEngine
 
         public void SetPosition(int index, Vector3 position) { positions[index] = position; }
 
-        public void SetColors(Color start, Color end)
-        {
-            startColor = start;
-            endColor = end;
-        }
+        public void SetColors(Color start, Color end) { }
 
-        public void SetWidth(float start, float end)
-        {
-            startWidth = start;
-            endWidth = end;
-        }
+        public void SetWidth(float start, float end) { }
     }
 
     public class Sprite : Object

@@ -149,7 +149,6 @@ namespace UnityEngine
             return Values.TryGetValue(key, out v) ? int.Parse(v) : defaultValue;
         }
 
-        public static int GetInt(string key) { return GetInt(key, 0); }
         public static void SetInt(string key, int value) { Values[key] = value.ToString(); }
 
         public static void Save()
