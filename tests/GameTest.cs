@@ -68,7 +68,7 @@ public abstract class GameTest
     {
         string world = underwater ? "uw" : "";
         Start(world + "LevelAccess" + level + "=1");
-        if (underwater) Run("load UnderwaterLevelsScene", "wait 0.2");
+        if (underwater) Run("click World", "wait 0.2");
         Run("click Level" + level, "wait 0.2");
     }
 

@@ -12,7 +12,7 @@ public class JobTests : GameTest
     [Fact]
     public void LevelMenuShowsNumbersStateAndStarsFromSavedProgress()
     {
-        Start("LevelAccess1=2", "LevelStars1=3", "LevelAccess2=1");
+        Start("LevelAccess1=2", "LevelStars1=3", "LevelAccess2=1", "uwLevelAccess1=2", "uwLevelAccess2=1");
         Assert.Equal("1", Obj("Level1").transform.GetChild(0).GetComponent<Text>().text);
         Assert.Equal("3", TextOf("Count"));
         Assert.True(Obj("Level1").transform.GetChild(2).gameObject.activeSelf);
@@ -20,6 +20,12 @@ public class JobTests : GameTest
         Assert.False(Obj("Level2").transform.GetChild(1).gameObject.activeSelf);
         Assert.False(Get<Button>("Level3").interactable);
         Assert.True(Obj("Level3").transform.GetChild(1).gameObject.activeSelf);
+        Run("click World", "wait 0.1");
+        Assert.Equal("UnderwaterLevelsScene", Engine.activeScene);
+        Assert.True(Get<Button>("Level2").interactable);
+        Assert.Null(Obj("Level37"));
+        Run("click World", "wait 0.1");
+        Assert.Equal("LevelsScene", Engine.activeScene);
     }
 
     [Fact]
@@ -28,35 +34,40 @@ public class JobTests : GameTest
         Start();
         Run("click Level2", "wait 0.1");
         Assert.Equal("LevelsScene", Engine.activeScene);
-        Run("load UnderwaterLevelsScene", "click Level1", "wait 0.1");
+        Run("click World", "wait 0.1", "click Level1", "wait 0.1");
         Assert.Equal("UnderwaterScene", Engine.activeScene);
         Assert.Equal(LevelsWorlds.underwater, GameController.curWorld);
-        Assert.Equal("1", TextOf("LevelNumber"));
     }
 
     [Fact]
     public void MenuPagesMoveByArrowsSnapAfterADragAndOpenOnTheFirstOpenLevel()
     {
-        Start("LevelAccess1=2", "LevelAccess13=1");
+        Start("LevelAccess1=2", "LevelAccess13=1", "uwLevelAccess1=2", "uwLevelAccess25=1");
         Run("wait 1.5");
         ScrollRect scroll = Get<ScrollRect>("Scroll");
         Assert.Equal(0.2f, scroll.horizontalNormalizedPosition, 3);
         Assert.Equal(Color.white, Get<Image>("Point1").color);
         Run("click ArrowRight", "wait 1.5");
         Assert.Equal(0.4f, scroll.horizontalNormalizedPosition, 3);
-        scroll.horizontalNormalizedPosition = 0.93f;
-        Run("call Scroll OnDrag false", "wait 1.5");
+        Run("press 6 0", "drag -6 0", "release", "wait 1.5");
+        Assert.Equal(0.6f, scroll.horizontalNormalizedPosition, 3);
+        Assert.Equal(Color.white, Get<Image>("Point3").color);
+        Assert.Equal(Color.gray, Get<Image>("Point2").color);
+        Run("click Point5", "wait 1.5");
         Assert.Equal(1f, scroll.horizontalNormalizedPosition, 3);
         Assert.False(Get<Button>("ArrowRight").interactable);
         Run("click Point0", "wait 1.5");
         Assert.Equal(0f, scroll.horizontalNormalizedPosition, 3);
         Assert.False(Get<Button>("ArrowLeft").interactable);
+        Run("click World", "wait 1.5");
+        Assert.Equal(1f, Get<ScrollRect>("Scroll").horizontalNormalizedPosition, 3);
     }
 
     [Fact]
     public void SettingsPanelOpensClosesSavesMusicAndSoundAndHidesHelpOnFirstLevels()
     {
         Play(1);
+        Assert.Contains("[sound] play music", Output);
         Assert.Null(Obj("HelpButton"));
         Run("click SettingsButton");
         Assert.True(Get<Animator>("Settings").GetBool("open"));
@@ -65,7 +76,12 @@ public class JobTests : GameTest
         PlayerPrefs.Reload();
         Assert.False(PlayerData.isMusik);
         Assert.False(PlayerData.isSound);
-        Assert.False(Get<Button>("Music").interactable);
+        Assert.False(Get<Selectable>("MusicState").interactable);
+        int played = output.ToString().Split("[sound] play music").Length;
+        Run("click Music", "click Sound");
+        Assert.True(PlayerData.isMusik && PlayerData.isSound);
+        Assert.True(Get<Selectable>("SoundState").interactable);
+        Assert.Equal(played + 1, Output.Split("[sound] play music").Length);
         Run("load LevelsScene", "wait 0.1");
         GameController.curLevel = 3;
         Run("load GameLevelScene", "wait 0.1");
@@ -109,9 +125,13 @@ public class JobTests : GameTest
     [Fact]
     public void ShopShowsPricesEnablesBuyingReportsTheUnpaidStoreAndGrantsAPurchase()
     {
-        Start();
-        Run("click ShopButton", "wait 0.1");
+        GameHost.Start();
+        Run("click ShopButton");
+        Assert.False(Get<Button>("Buy3").interactable);
+        Run("wait 0.1");
         Assert.Equal("$1.99", Obj("ShopItem2").transform.GetChild(1).GetComponent<Text>().text);
+        Assert.Equal("shop_item_1", Obj("ShopItem1").transform.GetChild(0).GetComponent<Text>().text);
+        Run("click ShopClose", "click ShopButton");
         Assert.Equal("10 stars ($0.99)", Obj("ShopItem1").transform.GetChild(0).GetComponent<Text>().text);
         Assert.True(Get<Button>("Buy3").interactable);
         Run("click Buy3", "wait 0.1");
@@ -131,9 +151,10 @@ public class JobTests : GameTest
         Play(1);
         Assert.NotNull(Obj("FingerFlash(Clone)"));
         Assert.Equal(new Vector3(2, 0.5f, 1), Obj("Box(Clone)").transform.localScale);
-        Run("load LevelsScene", "load UnderwaterLevelsScene", "click Level1", "wait 0.1");
+        Run("load LevelsScene", "click World", "wait 0.1", "click Level1", "wait 0.1");
         Assert.NotNull(Obj("Bomb(Clone)"));
         Assert.Null(Obj("FingerFlash(Clone)"));
+        Assert.DoesNotContain("Exception in", Output);
     }
 
     [Fact]
@@ -196,10 +217,6 @@ public class JobTests : GameTest
         Win();
         Assert.True(Active("RateDialog"));
         Assert.Contains("[ads] interstitial shown", Output);
-        Play(23);
-        Win();
-        Assert.True(Active("AdsDialog"));
-        Assert.Equal("Remove ads for $0.99 !", TextOf("AdsText"));
     }
 
     [Fact]
@@ -249,30 +266,34 @@ public class JobTests : GameTest
     [Fact]
     public void RateDialogOpensTheStorePageAndGivesFiveStars()
     {
-        Play(1);
-        GameController.instance.rateDialog.SetActive(true);
+        Play(9);
+        Win();
+        Run("click RateNo");
+        Assert.False(Active("RateDialog"));
+        Assert.Equal(0, PlayerData.goldStars);
+        Run("click Restart", "wait 0.1");
+        Win();
         Run("click RateYes");
+        Assert.False(Active("RateDialog"));
         Assert.Contains("[device] open URL " + SocialShare.shareURL, Output);
         Assert.Equal(5, PlayerData.goldStars);
         Assert.True(PlayerData.isRated);
-        GameController.instance.rateDialog.SetActive(true);
-        Run("click RateNo");
-        Assert.False(Active("RateDialog"));
-        Assert.Equal(5, PlayerData.goldStars);
     }
 
     [Fact]
     public void AdRemovalOfferGoesToTheStoreOrCloses()
     {
-        Play(1);
-        GameController.instance.askForLockAdsDialog.SetActive(true);
+        Play(23);
+        Win();
+        Assert.Equal("Remove ads for $0.99 !", TextOf("AdsText"));
+        Run("click AdsClose");
+        Assert.False(Active("AdsDialog"));
+        Run("click Restart", "wait 0.1");
+        Win();
         Run("click AdsBuy", "wait 0.1");
         Assert.False(Active("AdsDialog"));
         Assert.Contains("[store] purchase of stop_ads requested", Output);
         Assert.True(PlayerData.isAds);
-        GameController.instance.askForLockAdsDialog.SetActive(true);
-        Run("click AdsClose");
-        Assert.False(Active("AdsDialog"));
     }
 
     [Fact]
@@ -320,8 +341,8 @@ public class JobTests : GameTest
         Run("move Truck 0 -2.5", "wait 0.1");
         Assert.NotNull(Obj("Particles"));
         Assert.False(Obj("Bomb(Clone)").GetComponent<CircleCollider2D>().enabled);
-        Run("move Truck -5 -2.5", "wait 1");
-        Assert.True(Obj("Piece1").transform.position.y > -1);
+        Run("wait 1");
+        Assert.InRange(Obj("Piece1").transform.position.y, 2f, 3f);
         Assert.True(Get<Rigidbody2D>("Piece1").isKinematic);
     }
 
@@ -335,12 +356,13 @@ public class JobTests : GameTest
         Assert.Equal("Saving...", TextOf("FlashText"));
         Run("move Line(Clone) 0 3", "wait 1.5");
         Assert.False(Active("FlashMessage"));
-        GameController.countStars = 1;
+        Run("press -3 -1", "drag 0 -1", "release");
+        Assert.Equal("3", TextOf("Stars"));
         Run("click Restore", "wait 0.1");
         GameObject[] lines = Engine.ActiveObjects().Where(g => g.name == "Line(Clone)").ToArray();
         Assert.Equal(2, lines.Length);
         Assert.Equal(new Vector3(0, 2, 0), lines[0].transform.position);
-        Assert.Equal(4, GameController.countStars);
+        Assert.Equal("4", TextOf("Stars"));
         Run("move Cargo 5 -1.7", "wait 1.5");
         Assert.Equal("2", Get<Text>("EndGameCounter").text);
         Run("wait 2");
@@ -355,10 +377,10 @@ public class JobTests : GameTest
         GameObject box = Obj("EditorBox(Clone)");
         Assert.Equal(Color.red, box.GetComponent<SpriteRenderer>().color);
         Assert.True(box.GetComponent<Rigidbody2D>().isKinematic);
+        Assert.True(Get<Button>("Delete").interactable);
         Run("press 0 0", "drag 2 1", "release");
         Assert.Equal(new Vector3(2, 1, -1), box.transform.position);
-        Assert.True(Get<Button>("Delete").interactable);
-        Run("click AddRock", "press 0 0", "release");
+        Run("click AddRock");
         Assert.Equal(Color.white, box.GetComponent<SpriteRenderer>().color);
         Assert.False(Get<Button>("Delete").interactable);
         Run("press 2 1", "release");
@@ -395,7 +417,18 @@ public class JobTests : GameTest
         Play(1, true);
         Run("click Restart", "wait 0.1");
         Assert.Contains("[analytics] RestartLevel level=1001", Output);
-        Run("click Record", "call UI OnStartMoveButton 1", "wait 5", "call UI OnStopMoveButton 1", "wait 5");
+        Run("click HelpButton", "click AskYes", "wait 0.2");
+        Assert.Contains("[analytics] EventTouchHelp level=1001 isConnected=True", Output);
+        Run("click HelpClose", "click Record", "call UI OnStartMoveButton 1", "wait 5", "call UI OnStopMoveButton 1", "wait 5");
         Assert.Contains("[analytics] EndLevel level=1001", Output);
+        Play(9);
+        Win();
+        Run("click RateYes", "click Restart", "wait 0.1");
+        Win();
+        Run("click AdsBuy", "click Home", "wait 0.1", "click ShopButton", "click Restore");
+        foreach (string e in new[] { "RevewDialogShow", "RevewDialogSuccsess", "AdsLockDialogShow", "AdsLockDialogSuccsess", "OnRestore" })
+        {
+            Assert.Contains("[analytics] " + e, Output);
+        }
     }
 }

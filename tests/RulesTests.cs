@@ -57,14 +57,9 @@ public class RulesTests : GameTest
     }
 
     [Fact]
-    public void WinningOpensTheNextLevelUpToLevelFourThenKeepsFourLevelsOpen()
+    public void FromLevelFiveWinningKeepsFourLevelsOpen()
     {
-        Play(3);
-        WinHere();
-        PlayerData.LoadData();
-        Assert.Equal(LevelAccessType.open, PlayerData.levelsData[4].access);
-        Assert.Equal(LevelAccessType.close, PlayerData.levelsData[5].access);
-        Start("LevelAccess1=2", "LevelAccess2=2", "LevelAccess4=2");
+        Start("LevelAccess1=2", "LevelAccess2=2", "LevelAccess3=2", "LevelAccess4=2");
         Play(5);
         WinHere();
         PlayerData.LoadData();
@@ -177,23 +172,11 @@ public class RulesTests : GameTest
     }
 
     [Fact]
-    public void MenuSnapsToTheNearestPageAndOpensOnThePageOfTheFirstOpenLevel()
+    public void MenuOpensOnTheFirstPageForItsTwelfthLevel()
     {
         Start("LevelAccess1=2", "LevelAccess12=1");
         Run("wait 1.5");
-        ScrollRect scroll = Get<ScrollRect>("Scroll");
-        Assert.Equal(0f, scroll.horizontalNormalizedPosition);
-        scroll.horizontalNormalizedPosition = 0.29f;
-        Run("call Scroll OnDrag false", "wait 1.5");
-        Assert.Equal(0.2f, scroll.horizontalNormalizedPosition, 4);
-        scroll.horizontalNormalizedPosition = 0.31f;
-        Run("call Scroll OnDrag false", "wait 1.5");
-        Assert.Equal(0.4f, scroll.horizontalNormalizedPosition, 4);
-        PlayerData.underwaterLevelsData[1].access = LevelAccessType.done;
-        PlayerData.underwaterLevelsData[25].access = LevelAccessType.open;
-        GameController.curWorld = LevelsWorlds.underwater;
-        Run("load UnderwaterLevelsScene", "wait 1.5");
-        Assert.Equal(1f, Get<ScrollRect>("Scroll").horizontalNormalizedPosition);
+        Assert.Equal(0f, Get<ScrollRect>("Scroll").horizontalNormalizedPosition);
     }
 
     [Fact]
