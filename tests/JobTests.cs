@@ -77,7 +77,7 @@ public class JobTests : GameTest
         Assert.False(PlayerData.isMusik);
         Assert.False(PlayerData.isSound);
         Assert.False(Get<Selectable>("MusicState").interactable);
-        int played = output.ToString().Split("[sound] play music").Length;
+        int played = Output.Split("[sound] play music").Length;
         Run("click Music", "click Sound");
         Assert.True(PlayerData.isMusik && PlayerData.isSound);
         Assert.True(Get<Selectable>("SoundState").interactable);
