@@ -498,7 +498,7 @@ public static class Scenes
         ObjectPanel panel = Add<ObjectPanel>(objects);
         panel.openPositionPoint = 0;
         panel.closePositionPoint = -200;
-        ((RectTransform)objects.transform).anchoredPosition = new Vector2(-200, 0);
+        ((RectTransform)objects.transform).anchoredPosition = new Vector2(panel.closePositionPoint, 0);
         foreach (string tag in new[] { "LevelShape", "NotChangeable" })
         {
             Button add = Btn(tag == "LevelShape" ? "AddBox" : "AddRock", objects.transform, null);
@@ -510,7 +510,7 @@ public static class Scenes
         EditorSystemPanel systemPanel = Add<EditorSystemPanel>(system);
         systemPanel.openPositionPoint = 0;
         systemPanel.closePositionPoint = 200;
-        ((RectTransform)system.transform).anchoredPosition = new Vector2(200, 0);
+        ((RectTransform)system.transform).anchoredPosition = new Vector2(systemPanel.closePositionPoint, 0);
         systemPanel.sr = Add<SpriteRenderer>(Obj("Preview", system.transform));
         Btn("SystemPanelButton", ui, systemPanel.ChangePosition);
         Btn("EditorSave", system.transform, systemPanel.OnButtonSave);
