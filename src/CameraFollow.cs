@@ -45,6 +45,7 @@ public class CameraFollow : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+        toPosition = transform.position;
         Invoke("StartInit", 0.1f);        
     }
 

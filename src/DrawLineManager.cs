@@ -498,7 +498,7 @@ public class DrawLineManager : Singleton<DrawLineManager>
 
         // The cast is a thin circle (radius width/4), and the loop stops at the first hit that is
         // not Water or part of the stroke.
-        var circleHits = Physics2D.CircleCastAll(from, width/4, direction, distants + width28 * Mathf.Sign(distants));
+        var circleHits = Physics2D.CircleCastAll(from, width/4, direction, Mathf.Abs(distants) + width28);
         foreach (var hit in circleHits)
         {
             GameObject gameObj = hit.collider.gameObject;
@@ -544,10 +544,10 @@ public class DrawLineManager : Singleton<DrawLineManager>
         Vector2 norm = v2 - v1;
         Vector2 n = norm.normalized;
 
-        Vector2 direction = new Vector2(0 * Mathf.Sign(norm.x), n.y * Mathf.Sign(norm.y));
+        Vector2 direction = new Vector2(0 * Mathf.Sign(norm.x), n.y);
         hitPosition.y = HitValue(v1, v2, direction, (norm).y, true, false);
 
-        direction = new Vector2(n.x * Mathf.Sign(norm.x), 0 * Mathf.Sign(norm.y));
+        direction = new Vector2(n.x, 0 * Mathf.Sign(norm.y));
         hitPosition.x = HitValue(v1, v2, direction, (norm).x, false, true);
 
         result = hitPosition.x != v2.x || hitPosition.y != v2.y;
@@ -921,6 +921,8 @@ public class DrawLineManager : Singleton<DrawLineManager>
                     }
                     if (inputSystem.isUp)
                     {
+                        if (lineState == LineStates.draw)
+                            StopDraw();
                         lineState = LineStates.empty;
                     }
                     break;

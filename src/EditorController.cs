@@ -110,6 +110,7 @@ public class EditorController : Singleton<EditorController>
     }
     public void OnEditButtonDown(int type)
     {
+        StopAllCoroutines();
         StartCoroutine(coChangeEditValue(type));
     }
     public void OnEditButtonUp()

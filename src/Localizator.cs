@@ -36,6 +36,8 @@ public class Localizator : MonoBehaviour {
 
 
 	public string GetText(string key) {
+		if (languageManager == null)
+			Start ();
 		return languageManager.GetTextValue (key);
 	}
 

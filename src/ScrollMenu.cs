@@ -163,6 +163,7 @@ public class ScrollMenu : Singleton<ScrollMenu>
 
     public void SetPosition(int step)
     {
+        StopAllCoroutines();
         StartCoroutine(GotoFixPosition(step));
     }
 

@@ -34,6 +34,7 @@ public class SettingsPanel : Singleton<SettingsPanel> {
 		bool open = false;
 		GameController.instance.isSettingsOpen = open;
 		animator.SetBool ("open", open);
+		LockPanelButtons (open);
 	}
 
 	public void EnablePlayButton() {

@@ -12,7 +12,7 @@ public class ShareImage : MonoBehaviour {
 		intentObject.Call<AndroidJavaObject> ("setAction", intentClass.GetStatic<string> ("ACTION_SEND"));      
 		
 		AndroidJavaClass uriClass = new AndroidJavaClass ("android.net.Uri");
-		AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject> ("parse", imagePath);
+		AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject> ("parse", "file://" + imagePath);
 		intentObject.Call<AndroidJavaObject> ("putExtra", intentClass.GetStatic<string> ("EXTRA_STREAM"), uriObject);
 		intentObject.Call<AndroidJavaObject> ("setType", "image/jpeg");
 		

@@ -86,6 +86,10 @@ public class JobTests : GameTest
         GameController.curLevel = 3;
         Run("load GameLevelScene", "wait 0.1");
         Assert.NotNull(Obj("HelpButton"));
+        Run("load LevelsScene", "wait 0.1", "click SettingsButton");
+        Assert.False(Get<Button>("ShopButton").interactable);
+        Run("call Settings Close");
+        Assert.True(Get<Button>("ShopButton").interactable);
     }
 
     [Fact]
@@ -288,6 +292,8 @@ public class JobTests : GameTest
         Assert.Equal("Remove ads for $0.99 !", TextOf("AdsText"));
         Run("click AdsClose");
         Assert.False(Active("AdsDialog"));
+        GameController.instance.askForLockAdsDialog.SetActive(true);
+        Assert.Equal("Remove ads for $0.99 !", TextOf("AdsText"));
         Run("click Restart", "wait 0.1");
         Win();
         Run("click AdsBuy", "wait 0.1");
@@ -317,7 +323,7 @@ public class JobTests : GameTest
         Play(1);
         Win();
         Run("click Share");
-        Assert.Contains("[device] startActivity android.content.Intent setAction(android.content.Intent.ACTION_SEND) putExtra(android.content.Intent.EXTRA_STREAM, android.net.Uri.parse(" + ShareImage.imagePath + ")) setType(image/jpeg)", Output);
+        Assert.Contains("[device] startActivity android.content.Intent setAction(android.content.Intent.ACTION_SEND) putExtra(android.content.Intent.EXTRA_STREAM, android.net.Uri.parse(file://" + ShareImage.imagePath + ")) setType(image/jpeg)", Output);
         byte[] jpeg = File.ReadAllBytes(ShareImage.imagePath);
         Assert.Equal(new byte[] { 0xFF, 0xD8 }, jpeg.Take(2));
     }

@@ -110,6 +110,24 @@ public class RulesTests : GameTest
         Run("press 0 1", "drag 0 2", "release");
         Vector3 start = Obj("StartPoint").transform.position;
         Assert.True(start.y > 1.25f + 0.1f && start.y < 1.6f);
+        Run("press 0 1", "move Box(Clone) 0 5", "release");
+        Assert.Null(Obj("Magnifier"));
+        Assert.False(Get<Rigidbody2D>("Truck").isKinematic);
+        Assert.All(Engine.ActiveObjects().Where(g => g.name == "Line(Clone)"), g => Assert.False(g.GetComponent<PolygonCollider2D>().isTrigger));
+    }
+
+    [Fact]
+    public void ATextLocalizedOnLoadWithTheLocalizatorIsShownInItsLanguage()
+    {
+        Engine.RegisterScene("TextScene", () =>
+        {
+            new GameObject("Localizator").AddComponent<Localizator>().language = "ru";
+            Text text = new GameObject("Win").AddComponent<Text>();
+            text.text = "win";
+            text.gameObject.AddComponent<LocalizationText>();
+        });
+        Engine.LoadScene("TextScene");
+        Assert.Equal("Уровень пройден!", TextOf("Win"));
     }
 
     [Fact]
