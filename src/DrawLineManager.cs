@@ -286,8 +286,6 @@ public class DrawLineManager : Singleton<DrawLineManager>
     /// </summary>
     bool CanAddColliderPoint(List<Vector2> cpoints, Vector2 point)
     {
-        int count = cpoints.Count;
-
         foreach (var tpoint in cpoints)
         {
             if (Vector2.Distance(tpoint, point) <= colliderAccuracy)
@@ -393,7 +391,7 @@ public class DrawLineManager : Singleton<DrawLineManager>
     /// <summary>
     /// Направление рисования
     /// </summary>
-    Vector2 DrawDirrection()
+    Vector2 DrawDirection()
     {
         return (Vector2)(curPosition - points[points.Count - 1]).normalized;
     }
@@ -442,13 +440,11 @@ public class DrawLineManager : Singleton<DrawLineManager>
 
     bool CheckRoundPoints(Vector2 point)
     {
-        Vector2 curp;
         // Checks against every raw point, so a stroke that doubles back onto itself within
         // meshAccuracy is refused there.
         foreach (var p in points)
         {
-            curp = p;
-            if (CheckEqual(curp, point, meshAccuracy))
+            if (CheckEqual(p, point, meshAccuracy))
             {
                 return true;
             }
@@ -471,7 +467,7 @@ public class DrawLineManager : Singleton<DrawLineManager>
         }
     }
 
-    float HitValue(Vector2 from, Vector2 to, Vector2 direction, float distants, bool isY, bool isX)
+    float HitValue(Vector2 from, Vector2 to, Vector2 direction, float distance, bool isY, bool isX)
     {
         // Mode is picked by the flags: only isY returns a y coordinate, only isX returns an x
         // coordinate, and both return a distance from 'from'. With no blocking hit, the target
@@ -494,11 +490,11 @@ public class DrawLineManager : Singleton<DrawLineManager>
         // The margin is 0.6 times the width, added to the cast length and subtracted at a hit.
         // Example: width 0.2 gives 0.12, so moving up into a surface hit at y = 3 clamps y to
         // 2.88.
-        float width28 = width / 2 + width / 10;
+        float hitMargin = width / 2 + width / 10;
 
         // The cast is a thin circle (radius width/4), and the loop stops at the first hit that is
         // not Water or part of the stroke.
-        var circleHits = Physics2D.CircleCastAll(from, width/4, direction, Mathf.Abs(distants) + width28);
+        var circleHits = Physics2D.CircleCastAll(from, width/4, direction, Mathf.Abs(distance) + hitMargin);
         foreach (var hit in circleHits)
         {
             GameObject gameObj = hit.collider.gameObject;
@@ -509,15 +505,15 @@ public class DrawLineManager : Singleton<DrawLineManager>
             {
                 if (isY && !isX)
                 {
-                    fTo = hit.point.y - width28 * Mathf.Sign(distants);
+                    fTo = hit.point.y - hitMargin * Mathf.Sign(distance);
                 }
                 else if (!isY && isX)
                 {
-                    fTo = hit.point.x - width28 * Mathf.Sign(distants);
+                    fTo = hit.point.x - hitMargin * Mathf.Sign(distance);
                 }
                 else
                 {
-                    fTo = Vector2.Distance(from, hit.point) - width28 * Mathf.Sign(distants);
+                    fTo = Vector2.Distance(from, hit.point) - hitMargin * Mathf.Sign(distance);
                 }
                 break;
             }
@@ -531,9 +527,6 @@ public class DrawLineManager : Singleton<DrawLineManager>
     /// </summary>
     bool FindCollider(out Vector2 hitPosition)
     {
-        bool result = false;
-        hitPosition = new Vector2();
-
         // Clamps the vertical and horizontal motion from the last point separately, so a blocked
         // axis is cut short while the other can still advance. Returns true if either axis
         // changed, with the clamped point in hitPosition.
@@ -544,15 +537,13 @@ public class DrawLineManager : Singleton<DrawLineManager>
         Vector2 norm = v2 - v1;
         Vector2 n = norm.normalized;
 
-        Vector2 direction = new Vector2(0 * Mathf.Sign(norm.x), n.y);
-        hitPosition.y = HitValue(v1, v2, direction, (norm).y, true, false);
+        Vector2 direction = new Vector2(0, n.y);
+        hitPosition.y = HitValue(v1, v2, direction, norm.y, true, false);
 
-        direction = new Vector2(n.x, 0 * Mathf.Sign(norm.y));
-        hitPosition.x = HitValue(v1, v2, direction, (norm).x, false, true);
+        direction = new Vector2(n.x, 0);
+        hitPosition.x = HitValue(v1, v2, direction, norm.x, false, true);
 
-        result = hitPosition.x != v2.x || hitPosition.y != v2.y;
-
-        return result;
+        return hitPosition.x != v2.x || hitPosition.y != v2.y;
     }
 
     /// <summary>
@@ -637,9 +628,9 @@ public class DrawLineManager : Singleton<DrawLineManager>
 
         if (curPosition.y > bounds.min.y)
         {
-            RaycastHit2D[] CircleHit = Physics2D.CircleCastAll(curPosition, width/2, Vector3.down, 0);
+            RaycastHit2D[] circleHits = Physics2D.CircleCastAll(curPosition, width/2, Vector3.down, 0);
 
-            foreach (var hit in CircleHit)
+            foreach (var hit in circleHits)
             {
                 if (hit.collider.gameObject.CompareTag("Water"))
                     continue;
