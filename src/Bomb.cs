@@ -9,7 +9,7 @@ public class Bomb : MonoBehaviour
 {
 
     private Transform tr;
-    private Rigidbody2D[] bombPeaces;
+    private Rigidbody2D[] bombPieces;
     private CircleCollider2D bombCollider;
     private SpriteRenderer sr;
 
@@ -19,20 +19,20 @@ public class Bomb : MonoBehaviour
     void Start()
     {
         tr = transform;
-        bombPeaces = GetComponentsInChildren<Rigidbody2D>();
+        bombPieces = GetComponentsInChildren<Rigidbody2D>();
         bombCollider = GetComponent<CircleCollider2D>();
         sr = GetComponent<SpriteRenderer>();
     }
 
     /// <summary>
-    /// bombPeaces needs at least six bodies; index 0 is never touched.
+    /// bombPieces needs at least six bodies; index 0 is never touched.
     /// </summary>
     private void StopPieces()
     {
         for (int i = 1; i < 6; i++)
         {
-            bombPeaces[i].isKinematic = true;
-            bombPeaces[i].GetComponent<Collider2D>().enabled = false;
+            bombPieces[i].isKinematic = true;
+            bombPieces[i].GetComponent<Collider2D>().enabled = false;
         }
     }
 
@@ -50,18 +50,18 @@ public class Bomb : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // find bombs over cirlce
+        // find play objects within the circle
         Collider2D[] cb = Physics2D.OverlapCircleAll(tr.position, 0.5f, 1 << LayerMask.NameToLayer("PlayObjects"));
         if (cb.Length > 0)
         {
             enabled = false;
             bombCollider.enabled = false;
             sr.color = new Color(0,0,0,0);
-            Impulse(bombPeaces[1], new Vector2(0, 1));
-            Impulse(bombPeaces[2], new Vector2(1, 0));
-            Impulse(bombPeaces[3], new Vector2(-1, 0));
-            Impulse(bombPeaces[4], new Vector2(1, 1));
-            Impulse(bombPeaces[5], new Vector2(-1, 1));
+            Impulse(bombPieces[1], new Vector2(0, 1));
+            Impulse(bombPieces[2], new Vector2(1, 0));
+            Impulse(bombPieces[3], new Vector2(-1, 0));
+            Impulse(bombPieces[4], new Vector2(1, 1));
+            Impulse(bombPieces[5], new Vector2(-1, 1));
             ps.gameObject.SetActive(true);
         }
     }

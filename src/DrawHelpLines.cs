@@ -21,31 +21,31 @@ public class DrawHelpLines : Singleton<DrawHelpLines>
         GameObject go = (GameObject)Instantiate(DrawLinePrefab, transform.position - new Vector3(0, 0, 1), DrawLinePrefab.transform.rotation);
         go.tag = "HelpLines";
 
-        SpriteRenderer[] go2 = go.GetComponentsInChildren<SpriteRenderer>();
+        SpriteRenderer[] pointsLine = go.GetComponentsInChildren<SpriteRenderer>();
         LineRenderer line = go.GetComponent<LineRenderer>();
         line.sortingOrder = 11;
         PolygonCollider2D polyCollider = go.GetComponent<PolygonCollider2D>();
-        Rigidbody2D rby = go.GetComponent<Rigidbody2D>();
+        Rigidbody2D body = go.GetComponent<Rigidbody2D>();
 
         // The prefab needs at least two child sprites. Both are hidden, and the body is made
         // kinematic so the line stays in place.
-        go2[0].gameObject.SetActive(false);
-        go2[1].gameObject.SetActive(false);
-        rby.isKinematic = true;
+        pointsLine[0].gameObject.SetActive(false);
+        pointsLine[1].gameObject.SetActive(false);
+        body.isKinematic = true;
 
         line.SetColors(color, color);
         line.SetWidth(width, width);
         
-        BezierPath nb = new BezierPath();
+        BezierPath bezier = new BezierPath();
         // Points are smoothed through BezierPath using bezierScale before being copied into the
         // renderer.
-        nb.Interpolate(rline.line, bezierScale);
-        List<Vector3> r = nb.GetDrawingPoints2();
+        bezier.Interpolate(rline.line, bezierScale);
+        List<Vector3> drawingPoints = bezier.GetDrawingPoints2();
 
-        line.SetVertexCount(r.Count);
-        for (int i = 0; i < r.Count; i++)
+        line.SetVertexCount(drawingPoints.Count);
+        for (int i = 0; i < drawingPoints.Count; i++)
         {
-            line.SetPosition(i, r[i]);
+            line.SetPosition(i, drawingPoints[i]);
         }
 
     }

@@ -40,7 +40,7 @@ public class GameAnalitics : MonoBehaviour {
 	}
 
 
-	// Celling purchase
+	// Selling purchase
 	public static void OnClickBuy( int id ) {
 		Analytics.CustomEvent ( "OnClickBuy", new Dictionary<string, object>
 			{

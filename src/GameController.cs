@@ -45,7 +45,7 @@ public class GameController : Singleton <GameController> {
 		isEndShowDigit = true;
 	}
 
-	void UpdateLavelsData() {
+	void UpdateLevelsData() {
 		if ( LevelsWorlds.ground == curWorld ) {
 			if ( null == PlayerData.levelsData ) {
 				PlayerData.LoadData();
@@ -129,7 +129,7 @@ public class GameController : Singleton <GameController> {
 		DrawLineManager.instance.lockInput = true;
 		yield return 0;
 		Screenshoot.instance.ShowScreenshoot();
-		UpdateLavelsData ();
+		UpdateLevelsData ();
 		winDialog.SetActive ( true );
 		WinDialog.instance.ShowStars ( countStars );
 		yield return new WaitForSeconds ( 1 );

@@ -9,9 +9,9 @@ public class RecorderDrawLines : Singleton<RecorderDrawLines> {
 	private void OnNewLine(object arg) {
 		
 		List<Vector3> line     = (List<Vector3>)arg;
-		LineRecord newActor    = new LineRecord();
-		newActor.line          = line;
-		container.lines.Add(newActor);
+		LineRecord record      = new LineRecord();
+		record.line            = line;
+		container.lines.Add(record);
 
 
 	}

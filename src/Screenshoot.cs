@@ -26,7 +26,7 @@ public class Screenshoot : Singleton<Screenshoot> {
 			img.sprite = Sprite.Create(tex,new Rect(0f , 0f , width , height ),new Vector2(0.5f, 0.5f));
 
 			grab = false;
-			SaveScreenhot();
+			SaveScreenshot();
 		}	
     }
 
@@ -35,7 +35,7 @@ public class Screenshoot : Singleton<Screenshoot> {
 		doneIco.DOFade (1f, 0.5f);
 	}
 
-	public void SaveScreenhot() {
+	public void SaveScreenshot() {
 		File.WriteAllBytes(ShareImage.imagePath, tex.EncodeToJPG());
 	}
 }

@@ -24,7 +24,7 @@ public class ScrollMenu : Singleton<ScrollMenu>
     /// <summary>
     /// Levels shown on one page, used to map a level index to its page.
     /// </summary>
-    private int levlesPerSheet = 12;
+    private int levelsPerSheet = 12;
 
     void Start()
     {
@@ -84,7 +84,7 @@ public class ScrollMenu : Singleton<ScrollMenu>
     {
         
         // Integer division of the 0-based index: levels 1–12 map to page 0, level 13 to page 1 and level 25 to page 2.
-        int sheets = (level - 1) / levlesPerSheet;
+        int sheets = (level - 1) / levelsPerSheet;
         return sheets;
     }
     /// <summary>
@@ -103,15 +103,15 @@ public class ScrollMenu : Singleton<ScrollMenu>
         // Example with menuStep 0.25: 0.6 stays on page 2 because 0.6 < 0.625, while 0.65 moves to
         // page 3.
         int tmpStep = (int)(scroll.horizontalNormalizedPosition / menuStep);
-        float near_step = tmpStep * menuStep;
-        if (scroll.horizontalNormalizedPosition > (near_step + menuStep / 2f))
+        float nearStep = tmpStep * menuStep;
+        if (scroll.horizontalNormalizedPosition > (nearStep + menuStep / 2f))
         {
             if (tmpStep < (countMenu - 1))
             {
                 tmpStep++;
             }
         }
-        else if (scroll.horizontalNormalizedPosition < (near_step - menuStep / 2f))
+        else if (scroll.horizontalNormalizedPosition < (nearStep - menuStep / 2f))
         {
             if (tmpStep > 0) tmpStep--;
         }

@@ -23,7 +23,7 @@ public class ShopDialog : Singleton<ShopDialog> {
 			InAppBilling.Instance.RestorePurchases ();
 	}
 
-	Text FindsTextField(GameObject go) {
+	Text FindTextField(GameObject go) {
 		// Ищем текстовое поле
 		Text[] texts = go.GetComponentsInChildren<Text> ();
 		foreach (Text t in texts) {
@@ -42,7 +42,7 @@ public class ShopDialog : Singleton<ShopDialog> {
 		if (!isTextUpdated) {
 			Text[] shopButtonsText = new Text[shopButtons.Length];
 		for (int i = 0; i < shopButtonsText.Length; i++) {
-			shopButtonsText[i] = FindsTextField(shopButtons[i].transform.parent.gameObject);
+			shopButtonsText[i] = FindTextField(shopButtons[i].transform.parent.gameObject);
 				if (InAppBilling.skuDetails != null)
 					shopButtonsText[i].text = Localizator.instance.GetText(shopButtonsText[i].text) + " (" + InAppBilling.skuDetails[i] + ")";
 		}
