@@ -32,7 +32,7 @@ public class CameraFollow : MonoBehaviour
         {
             // Strict less-than keeps the first index on ties; with {0, 10, 20} and a target x of
             // 13, index 1 wins.
-            float dxdist = Mathf.Abs(cp - (float)pointsX[i]);
+            float dxdist = Mathf.Abs(cp - pointsX[i]);
             if (dxdist < minDist)
             {
                 minDist = dxdist;
@@ -53,13 +53,12 @@ public class CameraFollow : MonoBehaviour
     {
         float curDiff = target.transform.position.x - transform.position.x;
 
-        // huck when move far away
+        // retarget when the target moves far away
         if (Mathf.Abs(curDiff) >= moveShift)
         {
             int curpt = GetNearestPosition();
             // pointsX must not be empty here.
-            float tpx = (float)pointsX[curpt];
-            toPosition.x = tpx;
+            toPosition.x = pointsX[curpt];
         }
 
         // Covers a deltaTime times speed share of the remaining gap each frame, so the approach

@@ -63,11 +63,11 @@ public class EditorController : Singleton<EditorController>
         Vector3 scale = selectedObject.transform.localScale;
         if (isHighScale)
         {
-            scale.y += isInc ? (scaleStep) : (-scaleStep);
+            scale.y += isInc ? scaleStep : -scaleStep;
         }
         if (isWidthScale)
         {
-            scale.x += isInc ? (scaleStep) : (-scaleStep);
+            scale.x += isInc ? scaleStep : -scaleStep;
         }
         selectedObject.transform.localScale = scale;
     }
@@ -190,7 +190,7 @@ public class EditorController : Singleton<EditorController>
 
     Vector2 GetTouchPosition()
     {
-        return (Vector2)(Camera.main.ScreenToWorldPoint((Vector3)input.touchPosition) - Camera.main.transform.position);
+        return Camera.main.ScreenToWorldPoint(input.touchPosition) - Camera.main.transform.position;
     }
 
     void MoveSelectedObject(Vector3 pos)
@@ -208,7 +208,7 @@ public class EditorController : Singleton<EditorController>
 
     void Update()
     {
-        Vector3 curPos = (Vector3)GetTouchPosition();
+        Vector3 curPos = GetTouchPosition();
 
         if (input.isDown)
         {

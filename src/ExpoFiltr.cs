@@ -14,7 +14,6 @@ public class ExpoFiltr
 
     public Vector3 Update(Vector3 input)
     {
-        Vector3 o = input;
-        return o;
+        return input;
     }
 }

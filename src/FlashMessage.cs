@@ -11,16 +11,16 @@ public class FlashMessage : MonoBehaviour {
 	// Methods
 	void OnEnable() {
 		var seq = DOTween.Sequence ();
-		seq.Append (ShortcutExtensions46.DOFade (images [ 0 ], 0.5f, flashTime));
+		seq.Append (images [ 0 ].DOFade (0.5f, flashTime));
 		for ( int i = 1; i < images.Length; i++ ) {
-			seq.Insert ( 0, ShortcutExtensions46.DOFade (images [ i ], 0.5f, flashTime));
+			seq.Insert ( 0, images [ i ].DOFade (0.5f, flashTime));
 		}
-		seq.Insert ( 0, ShortcutExtensions46.DOFade (text, 0.5f, flashTime));
+		seq.Insert ( 0, text.DOFade (0.5f, flashTime));
 	
 		for ( int i = 0; i < images.Length; i++ ) {
-			seq.Insert ( flashTime, ShortcutExtensions46.DOFade (images [ i ], 0, flashTime));
+			seq.Insert ( flashTime, images [ i ].DOFade (0, flashTime));
 		}
-		seq.Insert ( flashTime, ShortcutExtensions46.DOFade (text, 0, flashTime));
+		seq.Insert ( flashTime, text.DOFade (0, flashTime));
 		seq.OnComplete ( () => {
 			gameObject.SetActive( false );
 		});

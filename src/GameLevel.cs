@@ -7,9 +7,7 @@ public class GameLevel : ScriptableObject {
 	
 	// Methods
 	StaticShape ToShape( GameObject go ) {
-		StaticShape s = new StaticShape();
-
-		return s;
+		return new StaticShape();
 	}
 
 	public void Build() {

@@ -15,7 +15,7 @@ public class LevelsPack : MonoBehaviour {
             curStep.x = firstPosition.x;
             for (int column = 0; column < columns; column++)
             {
-                GameObject c = (GameObject)Instantiate(LevelIco, curStep, LevelIco.transform.rotation);
+                Instantiate(LevelIco, curStep, LevelIco.transform.rotation);
                 curStep.x += step.x;
             }
             curStep.y -= step.y;

@@ -39,7 +39,7 @@ public class LevelsUI : MonoBehaviour
 
     void UpdateView()
     {
-        Selectable but = GetComponent<Selectable>(); ;
+        Selectable but = GetComponent<Selectable>();
         GetComponentInChildren<Text>().text = levelNumber.ToString();
 
         LevelAccessType access = LevelAccessType.close;

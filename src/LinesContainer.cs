@@ -25,20 +25,19 @@ public class LinesContainer {
 	string helpPath = "Help/";
 
 	public void Read(int level) {
-		string streamingAssetPath = string.Empty;
-		string fullPath = streamingAssetPath + helpPath + "help" + level.ToString();
+		string fullPath = helpPath + "help" + level.ToString();
 
-		TextAsset asset = (TextAsset)Resources.Load(fullPath) as TextAsset;
+		TextAsset asset = Resources.Load(fullPath) as TextAsset;
 
-		Encoding encoding = System.Text.Encoding.GetEncoding (65001);
+		Encoding encoding = Encoding.UTF8;
 		byte[] encodeBytes = encoding.GetBytes (asset.text);
 
 		XmlSerializer serializer = new XmlSerializer (typeof(LinesContainer));
 		
 		MemoryStream stream = new MemoryStream (encodeBytes);
 		
-		LinesContainer text = serializer.Deserialize (stream) as LinesContainer;
-		lines = text.lines;
+		LinesContainer container = serializer.Deserialize (stream) as LinesContainer;
+		lines = container.lines;
 		stream.Close ();
 		
 		
